@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Range trigger for an enemy bot. It sets the chase target when an Enemy or Player enters.
+/// </summary>
+public class FindingPlayer : MonoBehaviour
+{
+    public BasicEnemyAI_Handler enemyPlayer;
+    private void OnTriggerEnter(Collider col)
+    {
+        if (col.transform.tag.Equals("Enemy") || col.transform.tag.Equals("Player"))
+        {
+            // Each new entrant replaces the current target. The last one to enter is chased.
+            enemyPlayer.currentMovementPoint = col.transform;
+            enemyPlayer.isChasing = true;
+        }
+    }
+
+    private void OnTriggerExit(Collider col)
+    {
+        if (col.transform.tag.Equals("Enemy") || col.transform.tag.Equals("Player"))
+        {
+            // Chasing stops when any tagged collider leaves, even if another one is still inside
+            // the range.
+            enemyPlayer.isChasing = false;
+        }
+    }
+}
