@@ -473,6 +473,19 @@ public class AdsManager : MonoBehaviour
 
 	public void CallTermsAndCondition (string CountryName)
 	{
+		if (EUlist.Contains (CountryName)) {
+			MNPopup pop = new MNPopup ("Terms and Conditions", "Please read our privacy policy before you play.");
+			pop.AddAction ("Privacy Policy", () => { 
+				Application.OpenURL (privacyLink);
+			});
+			pop.AddAction ("Accept", () => { 
+				Debug.Log ("User accepted the terms");
+			});
+			pop.AddDismissListener (() => {
+				Debug.Log ("dismiss listener");
+			});
+			pop.Show ();
+		}
 	}
 
 	public string returnPrivacyLink ()

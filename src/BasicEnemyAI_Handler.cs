@@ -113,9 +113,7 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
             show3 = GameplayScript_Handler.gsh.EnemeyPoint3;
         }
 
-        // The int overload of Random.Range excludes its upper bound, so the last entry of
-        // Enemy1Names is never picked; an array with one name gives Range(0, 0), which returns 0.
-        SelectedName = Enemy1Names[UnityEngine.Random.Range(0, Enemy1Names.Length - 1)];
+        SelectedName = Enemy1Names[UnityEngine.Random.Range(0, Enemy1Names.Length)];
 
         sounds = GameplayScript_Handler.gsh.Sounds;
 
@@ -214,9 +212,7 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
 
          else if(EnemeyCounter1 > 230 )
         {
-             // Range(0, 5) yields 0 to 4, so the final else branch that targets "house" cannot be
-             // reached; houses are only eaten when touched by chance.
-             int RandomInt = UnityEngine.Random.Range(0, 5);
+             int RandomInt = UnityEngine.Random.Range(0, 6);
 
            if(RandomInt == 0)
            {
@@ -744,9 +740,8 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
             }
             
            
-           // Unlike the other eatables, a small light adds 12 points without an AddAndDisplay
-           // call, so the shared score display does not show these points.
            currentMovementPoint = closestObjectSmall().transform;
+            GameplayScript_Handler.gsh.AddAndDisplay(SelectedName, 12);
               if(this.gameObject.tag == "Enemy1")
              {
                  ai1 = col.gameObject;

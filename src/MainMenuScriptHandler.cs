@@ -294,7 +294,9 @@ public class MainMenuScriptHandler : MonoBehaviour
     }
     public void selectLevel(int temp)
     {
-
+        PlayerPrefs.SetInt("SelectedLevel", temp);
+        loadingImage.SetActive(true);
+        SceneManager.LoadScene(1);
     }
 
     public void StartButton() {
@@ -373,9 +375,11 @@ public class MainMenuScriptHandler : MonoBehaviour
 
 
 	public void facebookLink(){
+		Application.OpenURL (AdsManager.adsManager.fbPageLink ());
 	}
 
 	public void gPlusLink(){
+		Application.OpenURL (AdsManager.adsManager.gPlusPageLink ());
 	}
 
 	public void soundToggle(){
@@ -402,6 +406,7 @@ public class MainMenuScriptHandler : MonoBehaviour
 			musicState = true;
 			musicB.sprite = SoundOff;
 			PlayerPrefs.SetInt ("MusicOff" , 1);
+			SoundManager._SoundManager.musicSource.mute = true;
 			
 		}
 		else if (musicState)
@@ -409,6 +414,7 @@ public class MainMenuScriptHandler : MonoBehaviour
 			musicState = false;
 			musicB.sprite = soundOn;
 			PlayerPrefs.SetInt ("MusicOff" , 0);
+			SoundManager._SoundManager.musicSource.mute = false;
 
 		}
 	}
