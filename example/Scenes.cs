@@ -226,8 +226,8 @@ public static class Scenes
 		basic.Waypoints = new[] { At (Node ("BotWaypointA"), 30, 10), At (Node ("BotWaypointB"), 40, 0) };
 		basic.Target = model.playerModels [0];
 
-		var food = new Dictionary<string, int> { { "box", 4 }, { "trash", 4 }, { "car", 3 }, { "tree", 3 }, { "container", 2 },
-			{ "smalllight", 2 }, { "house", 2 }, { "small", 3 }, { "medium", 2 }, { "big", 2 } };
+		var food = new Dictionary<string, int> { { "box", 8 }, { "trash", 8 }, { "car", 5 }, { "tree", 5 }, { "container", 4 },
+			{ "smalllight", 3 }, { "house", 4 }, { "small", 3 }, { "medium", 2 }, { "big", 2 } };
 		int placed = 0;
 		foreach (var kind in food)
 			for (int i = 1; i <= kind.Value; i++, placed++) {
