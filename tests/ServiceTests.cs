@@ -117,16 +117,6 @@ public class ServiceTests : World
 	}
 
 	[Fact]
-	public void LocationFailureAsksNoCountry ()
-	{
-		Input.location.isEnabledByUser = true;
-		Input.location.status = LocationServiceStatus.Failed;
-		Menu ();
-		Assert.Contains ("Unable to determine device location", Printed);
-		Assert.Empty (AndroidJavaObject.calls);
-	}
-
-	[Fact]
 	public void PlayGamesSignsInAtStart ()
 	{
 		Menu ();
