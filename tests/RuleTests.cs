@@ -8,14 +8,13 @@ using Xunit;
 
 public class RuleTests : World
 {
+	public static TheoryData<string, int, int> Thresholds = new TheoryData<string, int, int> {
+		{ "car", 40, 6 }, { "tree", 60, 8 }, { "container", 100, 10 }, { "smalllight", 110, 12 }, { "house", 300, 20 } };
+
 	static BasicEnemyAI_Handler Rival1 { get { return Get<BasicEnemyAI_Handler> ("Rival1"); } }
 
 	[Theory]
-	[InlineData ("car", 40, 6)]
-	[InlineData ("tree", 60, 8)]
-	[InlineData ("container", 100, 10)]
-	[InlineData ("smalllight", 110, 12)]
-	[InlineData ("house", 300, 20)]
+	[MemberData (nameof (Thresholds))]
 	public void PlayerAbsorbsOnlyPastTheTagThreshold (string tag, int threshold, int points)
 	{
 		Play ();
@@ -31,11 +30,7 @@ public class RuleTests : World
 	}
 
 	[Theory]
-	[InlineData ("car", 40, 6)]
-	[InlineData ("tree", 60, 8)]
-	[InlineData ("container", 100, 10)]
-	[InlineData ("smalllight", 110, 12)]
-	[InlineData ("house", 300, 20)]
+	[MemberData (nameof (Thresholds))]
 	public void RivalEatsOnlyPastTheTagThreshold (string tag, int threshold, int points)
 	{
 		Play ();
