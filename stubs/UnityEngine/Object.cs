@@ -165,8 +165,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopAllCoroutines () { coroutines.Clear (); }
-
 		public static void print (object message) { Debug.Log (message); }
 	}
 
