@@ -105,8 +105,7 @@ public class GameplayScript_Handler : MonoBehaviour
 
 	public void AddAndDisplayComeplete (string name, int score)
 	{
-		finalScores [name] = score;
-		displayResults ();
+		LevelcompleteScore (name, score);
 	}
 
 	void displayResults ()
