@@ -155,8 +155,8 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
         Vector3 position = transform.position;
 
 
-        // Score bands are checked with strict comparisons, so exactly 5, exactly 50, and 200
-        // through 230 match no band; eatObjects then keeps the array chosen on the previous call.
+        // The score bands cover every score; a tag is offered only once this rival can eat it
+        // (cars above 40, trees above 60, houses above 300).
         if(EnemeyCounter1 < 5)
         {
            int RandomInt = UnityEngine.Random.Range(0, 2);
@@ -171,9 +171,9 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
                eatObjects = GameObject.FindGameObjectsWithTag("trash");
            }
         }
-        else if(EnemeyCounter1 > 5  && EnemeyCounter1 < 50 )
+        else if(EnemeyCounter1 >= 5  && EnemeyCounter1 < 50 )
         {
-             int RandomInt = UnityEngine.Random.Range(0, 3);
+             int RandomInt = UnityEngine.Random.Range(0, EnemeyCounter1 > 40 ? 3 : 2);
 
            if(RandomInt == 0)
            {
@@ -188,9 +188,9 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
                eatObjects = GameObject.FindGameObjectsWithTag("car");
            }
         }
-          else if(EnemeyCounter1 > 50  && EnemeyCounter1 < 200 )
+          else if(EnemeyCounter1 >= 50  && EnemeyCounter1 <= 230 )
         {
-             int RandomInt = UnityEngine.Random.Range(0, 4);
+             int RandomInt = UnityEngine.Random.Range(0, EnemeyCounter1 > 60 ? 4 : 3);
 
            if(RandomInt == 0)
            {
@@ -212,7 +212,7 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
 
          else if(EnemeyCounter1 > 230 )
         {
-             int RandomInt = UnityEngine.Random.Range(0, 6);
+             int RandomInt = UnityEngine.Random.Range(0, EnemeyCounter1 > 300 ? 6 : 5);
 
            if(RandomInt == 0)
            {
@@ -240,8 +240,6 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
            }
         }
             
-        // On the very first call eatObjects is only assigned if EnemeyCounter1 falls in a band; it
-        // is 0 in Awake, so the under-5 branch always fills it.
         foreach (GameObject obj in eatObjects)
         {
            
@@ -261,9 +259,9 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
             
 
         }
-        // Returns null when every candidate is inactive or none carries the chosen tag; callers
-        // read .transform straight away and would throw in that case.
-        return closest;
+        // When every candidate is inactive or none carries the chosen tag, the current target is
+        // kept, and LateUpdate chooses again while it is inactive.
+        return closest != null ? closest : currentMovementPoint.gameObject;
     }
     public Text AiName;
     void OnCollisionEnter( Collision col)
@@ -298,22 +296,22 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
                     }
                     else if(PlayerPrefs.GetInt("currentSelectedPlayer")== 1)
                     {
-                        GameObject dead =  Instantiate(GameplayScript_Handler.gsh.Dead4, col.transform.localPosition,     col.transform.localRotation);
+                        GameObject dead =  Instantiate(GameplayScript_Handler.gsh.Dead2, col.transform.localPosition,     col.transform.localRotation);
                           dead.transform.localScale = col.gameObject.transform.localScale;
                     }
                     else if(PlayerPrefs.GetInt("currentSelectedPlayer")== 2)
                     {
-                        GameObject dead =  Instantiate(GameplayScript_Handler.gsh.Dead5, col.transform.localPosition,     col.transform.localRotation);
+                        GameObject dead =  Instantiate(GameplayScript_Handler.gsh.Dead3, col.transform.localPosition,     col.transform.localRotation);
                           dead.transform.localScale = col.gameObject.transform.localScale;
                     }
                     else if(PlayerPrefs.GetInt("currentSelectedPlayer")== 3)
                     {
-                        GameObject dead =  Instantiate(GameplayScript_Handler.gsh.Dead2, col.transform.localPosition,     col.transform.localRotation);
+                        GameObject dead =  Instantiate(GameplayScript_Handler.gsh.Dead4, col.transform.localPosition,     col.transform.localRotation);
                           dead.transform.localScale = col.gameObject.transform.localScale;
                     }
                     else if(PlayerPrefs.GetInt("currentSelectedPlayer")== 4)
                     {
-                        GameObject dead =  Instantiate(GameplayScript_Handler.gsh.Dead3, col.transform.localPosition,     col.transform.localRotation);
+                        GameObject dead =  Instantiate(GameplayScript_Handler.gsh.Dead5, col.transform.localPosition,     col.transform.localRotation);
                           dead.transform.localScale = col.gameObject.transform.localScale;
                     }
                     col.gameObject.SetActive(false);
@@ -484,9 +482,8 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
 
              if(this.gameObject.tag == "Enemy1")
              {
-                 // Only one pending object is kept per tag slot; a second meal within five seconds
-                 // overwrites the field, so the earlier coroutine hides the newer object and the
-                 // older one stays active under this rival.
+                 // Each coroutine keeps the object it was started for, so a second meal within
+                 // five seconds does not leave the first one active.
                  ai1 = col.gameObject;
                  StartCoroutine(offGameObj1());
                 
@@ -872,7 +869,7 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
              }
         }
         // An object swallowed by another eater ends up inactive, so the target is re-chosen as
-        // soon as it disappears. This throws if closestObjectSmall returns null.
+        // soon as it disappears.
         if(!this.currentMovementPoint.gameObject.activeInHierarchy)
         {
              currentMovementPoint = closestObjectSmall().transform;
@@ -894,22 +891,25 @@ public class BasicEnemyAI_Handler : MonoBehaviour {
     /// </summary>
     IEnumerator offGameObj1()
     {
+        GameObject eaten = ai1;
         yield return new WaitForSeconds(5f);
-        ai1.SetActive(false);
+        eaten.SetActive(false);
         
     }
 
     IEnumerator offGameObj2()
     {
+        GameObject eaten = ai2;
         yield return new WaitForSeconds(5f);
-        ai2.SetActive(false);
+        eaten.SetActive(false);
         
     }
 
     IEnumerator offGameObj3()
     {
+        GameObject eaten = ai3;
         yield return new WaitForSeconds(5f);
-        ai3.SetActive(false);
+        eaten.SetActive(false);
         
     }
 

@@ -75,8 +75,8 @@ public class CubeController : MonoBehaviour
         {
 
             // Translate moves the transform directly, so it bypasses physics and the velocity
-            // reset below.
-            rb.transform.Translate(moveInput * speed);
+            // reset below; the stick gives a world direction, whatever way the ball has rolled.
+            rb.transform.Translate(moveInput * speed, Space.World);
         }
         if (!ismove)
         {

@@ -18,10 +18,9 @@ public class FindingPlayer : MonoBehaviour
 
     private void OnTriggerExit(Collider col)
     {
-        if (col.transform.tag.Equals("Enemy") || col.transform.tag.Equals("Player"))
+        if ((col.transform.tag.Equals("Enemy") || col.transform.tag.Equals("Player")) && col.transform == enemyPlayer.currentMovementPoint)
         {
-            // Chasing stops when any tagged collider leaves, even if another one is still inside
-            // the range.
+            // Chasing stops when the chased one leaves; another one leaving changes nothing.
             enemyPlayer.isChasing = false;
         }
     }

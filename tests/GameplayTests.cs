@@ -78,6 +78,8 @@ public class GameplayTests : World
 		Assert.False (Shown ("Rival2"));
 		Assert.True (GameplayScript_Handler.gsh.TwoEn);
 		Assert.Contains (eaten + ": 0", TextOf ("Results"));
+		Do ("hit Rival1 box1", "wait 5");
+		Assert.False (Shown ("trash1") || Shown ("box1"));
 	}
 
 	[Fact]
@@ -118,6 +120,9 @@ public class GameplayTests : World
 		Do ("wait 2");
 		Assert.Equal (0.5f, bot.GetComponent<ThirdPersonCharacter> ().lastMove.z, 1);
 		Assert.True (bot.transform.position.z > 0.9f);
+		GameObject near = Object.Instantiate (Obj ("Bot"), bot.transform.position + new Vector3 (5, 0, 0), Quaternion.identity);
+		Do ("wait 0.1");
+		Assert.Same (near, bot.Target);
 		Do ("hit Bot small1", "hit Bot medium1");
 		Assert.Same (bot.transform, Obj ("small1").transform.parent);
 		Assert.Null (Obj ("medium1").transform.parent);

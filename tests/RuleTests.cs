@@ -79,10 +79,13 @@ public class RuleTests : World
 	public void BiggerPlayerEatsTheBotAndTheBotEatsSmallerBots ()
 	{
 		Play ();
+		GameObject near = Object.Instantiate (Obj ("Bot"), new Vector3 (34, 0, 0), Quaternion.identity);
+		near.name = "Near";
 		GameObject other = Object.Instantiate (Obj ("Bot"), new Vector3 (31, 0, 0), Quaternion.identity);
 		other.transform.localScale = Vector3.one;
 		Do ("hit Bot Bot(Clone)");
 		Assert.False (Shown ("Bot(Clone)"));
+		Assert.Same (near, Get<BasicAi> ("Bot").Target);
 		Obj ("Player1").transform.localScale = new Vector3 (2, 2, 2);
 		Do ("hit Bot Player1");
 		Assert.False (Shown ("Bot"));
@@ -91,9 +94,11 @@ public class RuleTests : World
 
 	[Theory]
 	[InlineData (0, new[] { "box", "trash" })]
-	[InlineData (30, new[] { "box", "car", "trash" })]
-	[InlineData (100, new[] { "box", "car", "trash", "tree" })]
-	[InlineData (300, new[] { "box", "car", "container", "house", "trash", "tree" })]
+	[InlineData (5, new[] { "box", "trash" })]
+	[InlineData (50, new[] { "box", "car", "trash" })]
+	[InlineData (210, new[] { "box", "car", "trash", "tree" })]
+	[InlineData (250, new[] { "box", "car", "container", "trash", "tree" })]
+	[InlineData (301, new[] { "box", "car", "container", "house", "trash", "tree" })]
 	public void RivalTargetsComeFromItsScoreBand (int score, string[] tags)
 	{
 		Play ();
@@ -108,6 +113,17 @@ public class RuleTests : World
 				(o.transform.position - rival.transform.position).sqrMagnitude >= (target.transform.position - rival.transform.position).sqrMagnitude));
 		}
 		Assert.Equal (tags, seen);
+	}
+
+	[Fact]
+	public void RivalWithNothingLeftInItsBandStillScores ()
+	{
+		Play ();
+		foreach (GameObject o in GameObject.FindGameObjectsWithTag ("box").Concat (GameObject.FindGameObjectsWithTag ("trash")))
+			o.SetActive (o.name == "box1");
+		Do ("hit Rival1 box1", "wait 0.1");
+		Assert.Equal (Rival1.SelectedName + ": 3", TextOf ("Rival1Points"));
+		Assert.DoesNotContain ("NullReferenceException", Printed);
 	}
 
 	[Fact]

@@ -43,8 +43,11 @@ namespace UnityEngine
 			localScale = newParent == null ? worldScale : Vector3.Divide (worldScale, newParent.lossyScale);
 		}
 
-		public void Translate (Vector3 translation) { position += translation; }
+		// Only world space is asked for, so the translation is added as it is.
+		public void Translate (Vector3 translation, Space relativeTo) { position += translation; }
 	}
+
+	public enum Space { World, Self }
 
 	public struct Vector3
 	{

@@ -46,7 +46,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
       
 
         /// <summary>
-        /// Runs only while a target is set. A distance of exactly 50 leaves the state unchanged.
+        /// A target further than 50 is dropped; without a target the closest enemy is searched
+        /// for. A distance of exactly 50 leaves the state unchanged.
         /// </summary>
         void FixedUpdate()
         {
@@ -64,15 +65,15 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                     Target = null;
                 }
 
-                if (Target == null)
-                {
-                    FindClosestEnemy();
-                }
-
                 if ((Target == gameObject) && closestEnemy.gameObject == gameObject)
                 {
                     print("#$#$#$#$#$#$");
                 }
+            }
+
+            if (Target == null)
+            {
+                FindClosestEnemy();
             }
 
 
@@ -160,7 +161,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
         public void FindClosestEnemy()
         {
             // Compared against squared distances, so only enemies within about 7.07 units (the
-            // square root of 50) qualify.
+            // square root of 50) qualify; this bot itself is not one of them.
             float distance = 50f;
             closestEnemy = null;
             Enemy[] enemies = FindObjectsOfType<Enemy>();
@@ -169,7 +170,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                 Vector3 diff = go.transform.position - transform.position;
                 float curDistance = diff.sqrMagnitude;
 
-                if (curDistance < distance)
+                if (curDistance < distance && go.gameObject != gameObject)
                 {
                     distance = curDistance;
                     closestEnemy = go;
@@ -200,6 +201,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             {
                 if (gameObject.transform.lossyScale.sqrMagnitude > col.gameObject.transform.lossyScale.sqrMagnitude)
                 {
+                    // Hidden first, so the search does not find the enemy being swallowed.
+                    col.gameObject.SetActive(false);
                     FindClosestEnemy();
                     Destroy(col.gameObject);
                 }
