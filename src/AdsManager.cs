@@ -129,7 +129,7 @@ public class AdsManager : MonoBehaviour
 		"Germany", "DEU", "DE", "Greece", "GRC", "GR", "Hungary", "HUN", "HU", "Ireland", "IRL", "IE",
 		"Italy", "ITA", "IT", "Latvia", "LVA", "LV", "Lithuania", "LTU", "LT", "Luxembourg", "LUX", "LU",
 		"Malta", "MLT", "MT", "Netherlands", "NLD", "NL", "Poland", "POL", "PL", "Portugal", "PRT", "PT",
-		"Romania", "ROU", "RO", "Slovakia", "SVK", "SK", "Slovenia", "SVN", "SK", "Spain", "ESP", "ES",
+		"Romania", "ROU", "RO", "Slovakia", "SVK", "SK", "Slovenia", "SVN", "SI", "Spain", "ESP", "ES",
 		"Sweden", "SWE", "SE", "UK", "GBR", "GB", "Great Britan", "England", "United Kingdom"};
 
 	void Awake ()
@@ -387,7 +387,7 @@ public class AdsManager : MonoBehaviour
 		pop.AddAction ("Yes", () => { 
 			Debug.Log ("User Rated from Rate Us Dialoug");
 			recordUnityLogs ("User Rated from Rate Us Dialoug");
-			Application.OpenURL ("https://play.google.com/store/apps/details?id=com.ball.stacking.puzzle");
+			Application.OpenURL (rateAppsLink);
 		});
 		pop.AddAction ("No", () => { 
 			Debug.Log ("User Did not Rate");
@@ -451,12 +451,14 @@ public class AdsManager : MonoBehaviour
 
 		if (maxWait < 1) {
 			print ("Timed out");
+			Input.location.Stop ();
 			CallTermsAndCondition (string.Empty);
 			yield break;
 		}
 
 		if (Input.location.status == LocationServiceStatus.Failed) {
 			print ("Unable to determine device location");
+			Input.location.Stop ();
 			CallTermsAndCondition (string.Empty);
 			yield break;
 		} else {			

@@ -264,7 +264,7 @@ public class MainMenuScriptHandler : MonoBehaviour
 
     public void rateUsAppRate()
     {
-        Application.OpenURL("https://play.google.com/store/apps/details?id=com.ball.stacking.puzzle");
+        Application.OpenURL(AdsManager.adsManager.rateLink());
     }
 
     public void backFromLevelSelection()

@@ -130,10 +130,10 @@ public class MenuTests : World
 		Assert.DoesNotContain ("OpenURL", Printed);
 		Do ("click Yes");
 		Assert.Contains ("Analytics: User Rated from Rate Us Dialoug", Printed);
-		Assert.Contains ("OpenURL: https://play.google.com/store/apps/details?id=com.ball.stacking.puzzle", Printed);
+		Assert.Contains ("OpenURL: https://play.google.com/store/apps/details?id=com.balltown.game", Printed);
 		Assert.Null (MNPopup.showing);
 		Do ("click Settings Button", "click Rate Now");
-		Assert.Equal (2, Printed.Split ("OpenURL: https://play.google.com/store").Length - 1);
+		Assert.Equal (2, Printed.Split ("OpenURL: https://play.google.com/store/apps/details?id=com.balltown.game").Length - 1);
 	}
 
 	[Fact]
