@@ -225,7 +225,6 @@ public class AdsManager : MonoBehaviour
     public void LoadInterstitial() {
         if (UnityEngine.Application.internetReachability != NetworkReachability.NotReachable) {
             interstitialAd = new AudienceNetwork.InterstitialAd(facebookInterstitialAdId);
-            interstitialAd = interstitialAd;
             interstitialAd.Register(this.gameObject);
 
             // Set delegates to get notified on changes or when the user interacts with the ad.
@@ -318,8 +317,7 @@ public class AdsManager : MonoBehaviour
 			switch (result) {
 			case ShowResult.Finished:
 					Debug.Log("AdsManger : Video completed - Offer a reward to the player");
-					string eventName = "AdManager: Unity";
-					Analytics.CustomEvent(eventName, new Dictionary<string, object>{
+					Analytics.CustomEvent("AdManager: Unity", new Dictionary<string, object>{
 						{ "Rewareded Event ", "Completed" }
 					});
 					rewardedCompleted ();
