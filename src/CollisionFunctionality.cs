@@ -281,7 +281,7 @@ public class CollisionFunctionality : MonoBehaviour {
     {
         GameplayScript_Handler.gsh.AddAndDisplayComeplete(PlayerName, scoreCounter);
         // Submits the local running total, not the handler's displayed value.
-        LeaderBoardHandler.leaderBoardHandler.addScoreToLeaderBoard("highestscore", scoreCounter);
+        LeaderBoardHandler.leaderBoardHandler.addScoreToLeaderBoard(GPGSIds.leaderboard_highest_score, scoreCounter);
     }
 
     public void ResetPlayer()
